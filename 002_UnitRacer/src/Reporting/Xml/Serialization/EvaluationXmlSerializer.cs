@@ -1,0 +1,33 @@
+using System;
+using System.Xml;
+using UnitRacer.Reporting.Xml.Serialization.EvaluationElements;
+
+namespace UnitRacer.Reporting.Xml.Serialization
+{
+    /// <summary>
+    /// Reads an evaluation element; any other start element is an error.
+    /// </summary>
+    public class EvaluationXmlSerializer
+    {
+        public EvaluationElement Deserialize(XmlReader reader)
+        {
+            if (reader == null)
+                throw new ArgumentNullException("reader");
+
+            EvaluationElement formula;
+
+            if (reader.IsStartElement("evaluation"))
+            {
+                formula = new EvaluationElement();
+            }
+            else
+            {
+                // ReadElementString here gives the element's text content, not its name.
+                throw new NotSupportedException(string.Format("Unrecognized element {0}.", reader.ReadElementString()));
+            }
+
+            formula.ReadXml(reader);
+            return formula;
+        }
+    }
+}
