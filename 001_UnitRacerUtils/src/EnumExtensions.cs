@@ -50,6 +50,15 @@ namespace UnitRacer.Utils
 		}
 
 		/// <summary>
+		/// Gets a string representation of the names of each value of an enum containing a flag, as [a, b, c].
+		/// </summary>
+		public static string ToStringExplicit(this Enum value)
+		{
+			var result = value.ToStringExplicit("[", ", ", ", ", "]");
+			return result;
+		}
+
+		/// <summary>
 		/// Gets a string representation of the names of each value of an enum containing a flag.
 		/// </summary>		
 		/// <returns></returns>

@@ -14,7 +14,6 @@ namespace UnitRacer.ReportInspector
     using ReportInspector.Properties;
     using Utils;
     using Utils.ComponentModel;
-    using Utils.IO;
     public sealed partial class MainForm : Form
     {
         // FIELDS

@@ -37,7 +37,7 @@ namespace UnitRacer.Grammar
     {
       get
       {
-        IEnumerable<IFormula> result = new FormulaPreOrderUnfolder(this, _child);
+        IEnumerable<IFormula> result = new FormulaPreOrderUnfolder(this, new[] { _child });
         return result;
       }
     }
@@ -46,7 +46,7 @@ namespace UnitRacer.Grammar
     {
       get
       {
-        IEnumerable<IFormula> result = new FormulaPostOrderUnfolder(this, _child);
+        IEnumerable<IFormula> result = new FormulaPostOrderUnfolder(this, new[] { _child });
         return result;
       }
     }

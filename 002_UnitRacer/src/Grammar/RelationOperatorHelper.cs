@@ -7,7 +7,7 @@ namespace UnitRacer.Grammar
     /// <summary>
     /// Swaps the sides of a relation: a &lt; b is equivalent to b &gt; a. Equal maps to itself.
     /// </summary>
-    public static RelationOperator Reverse(RelationOperator value)
+    public static RelationOperator Reverse(this RelationOperator value)
     {
       switch(value)
       {

@@ -289,7 +289,7 @@ namespace UnitRacer.Tests
                 right = hypothesis.Right;
                 ulong value = ((ConstantTerm)right).Value;
 
-                bool isLow = (hypothesis.Operator == RelationOperator.Lower || hypothesis.Operator == RelationOperator.LessOrEqual);
+                bool isLow = (hypothesis.Operator == RelationOperator.Less || hypothesis.Operator == RelationOperator.LessOrEqual);
                 // The deviation is signed so that a sample mean on the claimed side gives a
                 // positive t and a p-value above 0.5.
                 double deviationToMean = isLow ? value - sampleMean : sampleMean - value;
@@ -298,10 +298,7 @@ namespace UnitRacer.Tests
                 // is close to 1 and the claim is kept.
                 double t_emp = deviationToMean / sampleStandardError;
                 
-                var studentT = new StudentT()
-                {
-                    DegreesOfFreedom = degreesOfFreedom,
-                };
+                var studentT = new StudentT(0.0, 1.0, degreesOfFreedom);
                 // The lower-tail probability of t under Student's t distribution with n - 1
                 // degrees of freedom.
                 double pAssert = studentT.CumulativeDistribution(t_emp);
@@ -324,10 +321,7 @@ namespace UnitRacer.Tests
 
                 /* Derived from NOTE2. */
                 double t_emp = (sampleMean - value) / sampleStandardError;
-                var studentT = new StudentT()
-                {
-                    DegreesOfFreedom = degreesOfFreedom,
-                };
+                var studentT = new StudentT(0.0, 1.0, degreesOfFreedom);
                 // Two-sided p-value: twice the tail beyond |t|. For example, t = ±2.0 with 24
                 // degrees of freedom gives about 0.057.
                 double pAssert = 2 * studentT.CumulativeDistribution(-Math.Abs(t_emp));

@@ -280,7 +280,7 @@ namespace UnitRacer.Tests
         // P(T <= t) with t = (right - left)/SE: large when the left mean is clearly below the
         // right. E.g. means 10 and 12 with SE 1 give t = 2, p close to 1.
         double t = (rightSampleMean - leftSampleMean) / denominator;
-        var distribution = new StudentT() { DegreesOfFreedom = degreesOfFreedom };
+        var distribution = new StudentT(0.0, 1.0, degreesOfFreedom);
         double pValue = distribution.CumulativeDistribution(t);
         return pValue;
       }
@@ -307,7 +307,7 @@ namespace UnitRacer.Tests
         double largerMean = Math.Max(leftSampleMean, rightSampleMean);
 
         double t = (smallerMean - largerMean) / denominator;
-        var distribution = new StudentT() { DegreesOfFreedom = degreesOfFreedom };
+        var distribution = new StudentT(0.0, 1.0, degreesOfFreedom);
         double pValue = 2 * distribution.CumulativeDistribution(t);
         return pValue;
       }

@@ -133,7 +133,7 @@ namespace UnitRacer.Reporting.Xml
 		{
 			// The writer overwrites any file at OutputPath; OutputPath must have been set before
 			// Finish or the writer fails on a null path.
-			using (var xmlWriter = new XmlTextWriter(OutputPath, Encoding.UTF8))
+			using (var xmlWriter = new System.Xml.XmlTextWriter(OutputPath, Encoding.UTF8))
 			{
 				xmlWriter.Formatting = Formatting.Indented;
 				xmlWriter.IndentChar = '\t';

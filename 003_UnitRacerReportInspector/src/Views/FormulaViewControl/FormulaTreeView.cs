@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using UnitRacer.Grammar;
 using UnitRacer.Reporting.Xml.Serialization.FormulaElements;
 using UnitRacer.Utils;
-using UnitRacer.Utils.Algorithm;
 
 namespace UnitRacer.ReportInspector.Views.FormulaViewControl
 {

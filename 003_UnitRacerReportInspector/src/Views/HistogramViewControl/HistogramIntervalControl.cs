@@ -38,7 +38,7 @@ namespace UnitRacer.ReportInspector.Views.HistogramViewControl
 			this.cbIntervalOrder.Items.Add(new TimeOrderListItem()
 			{
 				Text = "miliseconds",
-				Value = TimeOrder.Miliseconds
+				Value = TimeOrder.Milliseconds
 			});
 			this.cbIntervalOrder.Items.Add(new TimeOrderListItem()
 			{

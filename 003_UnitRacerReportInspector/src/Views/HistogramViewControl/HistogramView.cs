@@ -170,7 +170,7 @@ namespace UnitRacer.ReportInspector.Views.HistogramViewControl
 				case TimeOrder.Microseconds:
 					this.chart.GraphPane.XAxis.Title.Text = "time [micros]";
 					break;
-				case TimeOrder.Miliseconds:
+				case TimeOrder.Milliseconds:
 					this.chart.GraphPane.XAxis.Title.Text = "time [millis]";
 					break;
 				case TimeOrder.Seconds:

@@ -6,13 +6,10 @@ using UnitRacer.Utils.Collections;
 
 using UnitRacer.Sampling.Functors;
 using UnitRacer.Evaluation;
-using UnitRacer.Evaluation.Tester;
 using UnitRacer.Generators;
 using UnitRacer.Sampling.Measuring;
-using UnitRacer.Sampling.Measuring.Noise;
 using UnitRacer.Sampling.Strategies;
 using UnitRacer.Utils;
-using UnitRacer.Logging;
 
 using UnitRacer.Grammar;
 
