@@ -3,6 +3,9 @@ using UnitRacer.Experiments.Programmatic;
 using UnitRacer.Sampling.Functors;
 using Xunit;
 
+// Engine and its tests are static and shared, so no two tests may evaluate at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace UnitRacer.Tests
 {
 	internal static class Workload

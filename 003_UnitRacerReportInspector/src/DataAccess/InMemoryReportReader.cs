@@ -24,7 +24,7 @@ namespace UnitRacer.ReportInspector.DataAccess
 			get
 			{
 				XmlNamespaceManager nsManager = new SimpleXmlNamespaceManager();
-				nsManager.AddNamespace("urr", "http://unitracer.symeza.net/UnitRacer/Reporting/Xml/ReportSchema");
+				nsManager.AddNamespace("urr", XmlReportGenerator.XML_NAMESPACE);
 				return nsManager;
 			}
 		}

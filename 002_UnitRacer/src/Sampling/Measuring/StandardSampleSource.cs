@@ -45,12 +45,11 @@ namespace UnitRacer.Sampling.Measuring
 
 		public IEnumerator<ulong> GetEnumerator()
 		{
-			// A fresh pass over the sampler happens on each enumeration.
-			IEnumerable<ulong> raw = Sampler;
-			// Lazy: the transformation runs only while the caller enumerates.
+			// A fresh pass over the sampler happens on each enumeration, and only one: the
+			// handlers and the caller all see the same samples.
+			IEnumerable<ulong> raw = Sampler.ToList();
+			// Lazy: the transformation runs only while a reader enumerates.
 			IEnumerable<ulong> transformed = raw.Select(v => Transformation.Transform(v));
-			// Raised before any value is read; handlers receive the lazy sequences, and
-			// enumerating them drives the sampler again.
 			FireSamplingFinished(raw, transformed);
 			IEnumerator<ulong> enumerator = transformed.GetEnumerator();
 			return enumerator;

@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Schema;
+using UnitRacer.ReportInspector.DataAccess;
+using UnitRacer.Reporting.Xml.Serialization.FormulaElements;
+using Xunit;
+
+namespace UnitRacer.Tests
+{
+	public class ReportTests
+	{
+		/// <summary>
+		/// Writes, through Engine, the report of an experiment with a two-sample and a one-sample hypothesis.
+		/// </summary>
+		internal static string WriteReport()
+		{
+			var experiment = new Experiment((fast, slow, mean) => mean(fast) < mean(slow) && mean(fast) < Nanos.FromMillis(1000));
+			Workload.RegisterFastAndSlow(experiment);
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+			Engine.ReportGenerator.OutputPath = path;
+			Assert.True(Engine.Evaluate(experiment, true));
+			return path;
+		}
+
+		[Fact]
+		public void ReaderLoadsWhatTheEngineWrote()
+		{
+			var report = InMemoryReportReader.Load(WriteReport());
+
+			var hypotheses = report.Formula.PreOrder.OfType<HypothesisElement>().ToArray();
+			Assert.Equal(2, hypotheses.Length);
+			foreach (var hypothesis in hypotheses)
+			{
+				Assert.True(hypothesis.Evaluation.NotRejected);
+				Assert.InRange(hypothesis.Evaluation.PValue, 0.05, 1.0);
+				Assert.Equal(0.05, hypothesis.Evaluation.Test.SignificanceLevel);
+			}
+			Assert.Equal(typeof(WelchsTTest).ToString(), hypotheses[0].Evaluation.Test.Type);
+			Assert.Equal(typeof(OneSampleTTest).ToString(), hypotheses[1].Evaluation.Test.Type);
+			Assert.Equal(Nanos.FromMillis(1000), ((ConstantTermElement)hypotheses[1].Right).Value);
+
+			var terms = hypotheses.SelectMany(h => new[] { h.Left, h.Right }).OfType<FunctorTermElement>().ToArray();
+			Assert.Equal(3, terms.Length);
+			foreach (var term in terms)
+			{
+				Assert.Equal(20, report.GetRawSamples(term.ID).Count());
+				// The transformations are identities, and both lists come from the one sampling that the test decided on.
+				Assert.Equal(report.GetRawSamples(term.ID), report.GetTransformedSamples(term.ID));
+			}
+		}
+
+		[Fact]
+		public void LoadRefusesAnElementTheSchemaDoesNotKnow()
+		{
+			string path = WriteReport();
+			File.WriteAllText(path, File.ReadAllText(path).Replace("<evaluations>", "<unknown /><evaluations>"));
+
+			Assert.ThrowsAny<XmlSchemaException>(() => InMemoryReportReader.Load(path));
+		}
+	}
+}
