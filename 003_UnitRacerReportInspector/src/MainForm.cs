@@ -47,6 +47,12 @@ namespace UnitRacer.ReportInspector
             _openedReportReader;
         private Disposer
             _openedReportReaderDisposer;
+        /// <summary>
+        /// Set once the saved placement has been applied; Mono places and shows the window before
+        /// VisibleChanged, and that placement must not overwrite the saved one.
+        /// </summary>
+        private bool
+            _placementRestored;
 
         // CONSTRUCTORS
 
@@ -94,16 +100,16 @@ namespace UnitRacer.ReportInspector
         }
         private void OnLocationChanged(object sender, EventArgs e)
         {
-            // Moves made while the form is hidden, such as restoring placement during startup, are
-            // not saved.
-            if (!Visible)
+            // Moves made while the form is hidden or before the saved placement is restored, such
+            // as the placement during startup, are not saved.
+            if (!Visible || !_placementRestored)
                 return;
             var preference = String.Format("{0};{1}", Location.X, Location.Y);
             _preferences[PREFERENCE_KEY_FORM_SCREEN_LOCATION] = preference;
         }
         private void OnSizeChanged(object sender, EventArgs e)
         {
-            if (!Visible)
+            if (!Visible || !_placementRestored)
                 return;
             var preference = String.Format("{0};{1}", Size.Width, Size.Height);
             _preferences[PREFERENCE_KEY_FORM_SCREEN_SIZE] = preference;
@@ -140,6 +146,7 @@ namespace UnitRacer.ReportInspector
                 var h = int.Parse(sizePreference.Split(';')[1]);
                 Size = new Size(w, h);
             }
+            _placementRestored = true;
         }
         private void openToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -185,6 +192,7 @@ namespace UnitRacer.ReportInspector
         public void Clear()
         {
             reportViewer.Clear();
+            statusStrip.Clear();
 
             // Releases the current reader and takes its disposer out of the form's container so it
             // is not disposed twice.
@@ -216,6 +224,7 @@ namespace UnitRacer.ReportInspector
                 RegisterNewRecentFile(file);
                 _openedReportReader = InMemoryReportReader.Load(file);
                 _openedReportReaderDisposer = Disposer.For(_openedReportReader);
+                components.Add(_openedReportReaderDisposer);
                 reportViewer.Display(_openedReportReader);
             }
             catch (Exception)

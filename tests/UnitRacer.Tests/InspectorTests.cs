@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using UnitRacer.ReportInspector;
+using UnitRacer.ReportInspector.Preferences;
+using Xunit;
+
+namespace UnitRacer.Tests
+{
+	/// <summary>
+	/// Runs the inspector's windows; needs a display (Xvfb in CI).
+	/// </summary>
+	public class InspectorTests
+	{
+		internal static MainForm ShowMainForm(string preferencesPath = null)
+		{
+			var form = new MainForm(new XmlPreferenceManager(preferencesPath ?? Path.GetTempFileName() + ".xml"));
+			form.Show();
+			Application.DoEvents();
+			return form;
+		}
+
+		internal static IEnumerable<T> Find<T>(Control control) where T : Control
+		{
+			return control.Controls.Cast<Control>().SelectMany(c => (c is T ? new[] { (T)c } : new T[0]).Concat(Find<T>(c)));
+		}
+
+		private static IEnumerable<string> RecentFiles(MainForm form)
+		{
+			var file = (ToolStripMenuItem)form.MainMenuStrip.Items[0];
+			var recent = (ToolStripMenuItem)file.DropDownItems["recentToolStripMenuItem"];
+			return recent.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text);
+		}
+
+		[Fact]
+		public void OpenReportShowsTheFormulaAndTheSelectedHypothesis()
+		{
+			string path = ReportTests.WriteReport();
+			using (var form = ShowMainForm())
+			{
+				form.OpenReport(path);
+
+				Assert.Equal(path, Find<MainStatusStrip>(form).Single().Items[0].Text);
+				var tree = Find<TreeView>(form).Single();
+				Assert.Equal("&&", tree.Nodes[0].Text);
+				Assert.Equal(new[] { "<", "<" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+				tree.SelectedNode = tree.Nodes[0].Nodes[0];
+				var grid = Find<DataGridView>(form).Single();
+				Assert.Equal(new[] { "ID", "NotRejected", "Operator", "P-value", "Significance", "Test" },
+					grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
+				Assert.Equal(path, RecentFiles(form).Single());
+			}
+		}
+
+		[Fact]
+		public void PlacementAndRecentFilesSurviveARestart()
+		{
+			string preferences = Path.GetTempFileName() + ".xml";
+			string path = ReportTests.WriteReport();
+			var form = ShowMainForm(preferences);
+			form.OpenReport(path);
+			form.Location = new Point(120, 80);
+			Application.DoEvents();
+			form.Close();
+
+			using (var restarted = ShowMainForm(preferences))
+			{
+				Assert.Equal(new Point(120, 80), restarted.Location);
+				Assert.Equal(path, RecentFiles(restarted).Single());
+			}
+		}
+	}
+}
