@@ -51,6 +51,16 @@ namespace UnitRacer.Tests
 		}
 
 		[Fact]
+		public void ExampleWritesAReportTheReaderLoads()
+		{
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+			UnitRacer.Example.Program.Main(new[] { path });
+
+			var hypotheses = InMemoryReportReader.Load(path).Formula.PreOrder.OfType<HypothesisElement>();
+			Assert.Equal(new[] { true, true }, hypotheses.Select(h => h.Evaluation.NotRejected));
+		}
+
+		[Fact]
 		public void LoadRefusesAnElementTheSchemaDoesNotKnow()
 		{
 			string path = WriteReport();
