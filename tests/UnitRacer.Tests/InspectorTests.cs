@@ -5,8 +5,13 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using UnitRacer.ReportInspector;
+using UnitRacer.ReportInspector.DataAccess;
 using UnitRacer.ReportInspector.Preferences;
+using UnitRacer.ReportInspector.Views.Common;
+using UnitRacer.ReportInspector.Views.HistogramViewControl;
+using UnitRacer.ReportInspector.Views.TimelineViewControl;
 using Xunit;
+using ZedGraph;
 
 namespace UnitRacer.Tests
 {
@@ -71,6 +76,52 @@ namespace UnitRacer.Tests
 			{
 				Assert.Equal(new Point(120, 80), restarted.Location);
 				Assert.Equal(path, RecentFiles(restarted).Single());
+			}
+		}
+
+		[Fact]
+		public void RecentFilesHoldTheLastFiveMostRecentFirst()
+		{
+			string report = ReportTests.WriteReport();
+			string[] paths = Enumerable.Range(0, 6).Select(i => report + i).ToArray();
+			foreach (string path in paths)
+			{
+				File.Copy(report, path);
+			}
+			using (var form = ShowMainForm())
+			{
+				foreach (string path in paths)
+				{
+					form.OpenReport(path);
+				}
+				form.OpenReport(paths[2]);
+
+				Assert.Equal(new[] { paths[2], paths[5], paths[4], paths[3], paths[1] }, RecentFiles(form));
+			}
+		}
+
+		[Fact]
+		public void HistogramAndTimelineDrawTheChosenTerm()
+		{
+			string path = ReportTests.WriteReport();
+			using (var form = ShowMainForm())
+			{
+				form.OpenReport(path);
+
+				var histogram = Find<HistogramView>(form).Single();
+				var histogramTerms = Find<TermSelector>(histogram).Single();
+				histogramTerms.SelectedTerm = histogramTerms.Terms.ElementAt(1);
+				var bars = Find<ZedGraphControl>(histogram).Single().GraphPane.CurveList.Single();
+				// Each bar is the share of the samples in its interval.
+				Assert.Equal(1.0, Enumerable.Range(0, bars.Points.Count).Sum(i => bars.Points[i].Y), 6);
+
+				var timeline = Find<TimelineView>(form).Single();
+				var timelineTerms = Find<TermSelector>(timeline).Single();
+				var term = timelineTerms.Terms.ElementAt(1);
+				timelineTerms.SelectedTerm = term;
+				var points = Find<ZedGraphControl>(timeline).Single().GraphPane.CurveList.Single().Points;
+				Assert.Equal(InMemoryReportReader.Load(path).GetRawSamples(term.ID).Select(v => (double)v),
+					Enumerable.Range(0, points.Count).Select(i => points[i].Y));
 			}
 		}
 	}

@@ -182,9 +182,8 @@ namespace UnitRacer.Experiments.Programmatic.Parsing
         formula = new Hypothesis(ro, left, right);
       }
 
-      // For a folded NotEqual this negates a value that is already negated. The switch above
-      // computes !(l==r), and wrapping it gives l==r.
-      formula = expression.NodeType != ExpressionType.NotEqual ? formula : new NegatedFormula(formula);
+      // A NotEqual hypothesis is the negated Equal one; a folded NotEqual already holds !(l==r).
+      formula = expression.NodeType != ExpressionType.NotEqual || formula is ConstantAtom ? formula : new NegatedFormula(formula);
       return formula;
     }
     #endregion
