@@ -22,8 +22,12 @@ namespace UnitRacer.Utils
 			}
 			Type type = value.GetType();
 			// Relies on ToString returning a single field name. A combined flags value or an
-			// undefined value has no matching field, so GetField returns null.
+			// undefined value has no matching field, so null is returned for it.
 			FieldInfo fieldInfo = type.GetField(value.ToString());
+			if (fieldInfo == null)
+			{
+				return null;
+			}
 			IEnumerable<StringValueAttribute> attributes = fieldInfo.GetCustomAttributes(typeof(StringValueAttribute), false).Cast<StringValueAttribute>();
 			// Only the first attribute is used, and null is returned when the field has none.
 			string result = attributes.Count() > 0 ? attributes.First().Value : null;
@@ -72,10 +76,10 @@ namespace UnitRacer.Utils
 			{
 				throw new ArgumentException("This extension method is valid only for enum values that come from enums that are marked with the Flags attribute.");
 			}
-			// Lists every public field name of the enum type, not only the flags that are set in
-			// value.
+			// Lists the names of the non-zero flags that are set in value.
 			var result = value.GetType()					
-							.GetFields()
+							.GetFields(BindingFlags.Public | BindingFlags.Static)
+							.Where(fi => Convert.ToDecimal(fi.GetValue(null)) != 0 && value.HasFlag((Enum)fi.GetValue(null)))
 							.Select(fi => fi.Name)
 							.ToStringExplicit(openingString, delimiter, lastDelimiter, closingString);
 			return result;

@@ -96,9 +96,9 @@ namespace UnitRacer.Utils
 			{
 				return instance.Name;
 			}
-			// Removes the arity suffix, so "Dictionary`2" becomes "Dictionary". The result is then
-			// rebuilt with C#-style angle brackets.
-			string name = instance.Name.Remove(instance.Name.IndexOf('`'));
+			// Removes the arity suffix, so "Dictionary`2" becomes "Dictionary"; a type nested in a
+			// generic class has none. The result is then rebuilt with C#-style angle brackets.
+			string name = instance.Name.Split('`')[0];
 			// Recursion handles nested generics, for example Dictionary<String, List<Int32>>.
 			var gaTypeNames = instance.GetGenericArguments().Select(ga => GetGenericName(ga));
 			return string.Format("{0}<{1}>", name, gaTypeNames.ToStringExplicit(openingString: "", delimiter: ", ", closingString: ""));

@@ -38,6 +38,15 @@ namespace UnitRacer.Tests
 		}
 
 		[Fact]
+		public void AliasesMayHoldUnderscores()
+		{
+			var experiment = new Experiment((fast_one, mean) => mean(fast_one) < 5);
+			experiment.Methods["fast_one"] = new MethodOperand(FunctorFactory.Create(() => Workload.Fast()));
+
+			Assert.IsType<Hypothesis>(experiment.BuildFormula());
+		}
+
+		[Fact]
 		public void AliasWithoutMethodIsRefused()
 		{
 			var experiment = new Experiment((fast, slow, mean) => mean(fast) < mean(slow));

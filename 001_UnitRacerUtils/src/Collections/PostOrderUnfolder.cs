@@ -86,6 +86,9 @@ namespace UnitRacer.Utils.Collections {
 			}
 
 			public void Dispose() {
+				if (_currentChildEnumerator != null) {
+					_currentChildEnumerator.Dispose();
+				}
 				_childrenEnumerator.Dispose();
 			}
 
@@ -129,7 +132,8 @@ namespace UnitRacer.Utils.Collections {
 						return true;
 					}
 					
-					// Finished child enumerators are replaced here without being disposed.
+					// Each finished child enumerator is disposed before the next child is opened.
+					_currentChildEnumerator.Dispose();
 					bool moved = _childrenEnumerator.MoveNext();
 					if (!moved) {
 						break;

@@ -85,6 +85,9 @@ namespace UnitRacer.Utils.Collections {
 			}
 
 			public void Dispose() {
+				if (_currentChildEnumerator != null) {
+					_currentChildEnumerator.Dispose();
+				}
 				_childrenEnumerator.Dispose();
 			}
 

@@ -27,10 +27,12 @@ namespace UnitRacer.Utils.ComponentModel
 				
 		protected override void Dispose(bool disposing)
 		{
-			// The wrapped object is disposed on every Dispose call, whether disposing is true or
-			// false.
+			// The wrapped object is disposed only on an explicit Dispose, never from the finalizer.
 			base.Dispose(disposing);
-			_disposable.Dispose();
+			if (disposing)
+			{
+				_disposable.Dispose();
+			}
 		}
 	}
 }

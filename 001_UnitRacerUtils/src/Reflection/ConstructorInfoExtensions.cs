@@ -14,15 +14,17 @@ namespace UnitRacer.Utils.Reflection {
 				throw new NullReferenceException();
 			}
 
+			// A constructor is named ".ctor", so the name comes from its declaring type.
+			Type type = instance.DeclaringType;
 			string name;
-			if (!instance.IsGenericMethod) {
-				name = instance.Name;
+			if (!type.IsGenericType) {
+				name = type.Name;
 			}
 			else {
 				// Generic names carry a backtick suffix, as in "Foo`2"; everything from the
 				// backtick on is dropped.
-				string rawName = instance.Name.Remove(instance.Name.IndexOf('`'));
-				var rawParameters = instance.GetGenericArguments().Select(ga => ga.GetGenericName());
+				string rawName = type.Name.Split('`')[0];
+				var rawParameters = type.GetGenericArguments().Select(ga => ga.GetGenericName());
 				name = string.Format("{0}<{1}>", rawName, rawParameters.ToStringExplicit("", ", ", ""));
 			}
 

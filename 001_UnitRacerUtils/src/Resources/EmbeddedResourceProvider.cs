@@ -32,10 +32,11 @@ namespace UnitRacer.Utils.Resources {
 		private static T ParseStream<T>(Stream stream) where T : class {
 			// Only string is supported; any other T throws NotSupportedException.
 			if (typeof(T) == typeof(string)) {
-				// The reader is not disposed, so the resource stream stays open.
-				StreamReader reader = new StreamReader(stream);
-				string contents = reader.ReadToEnd();
-				return contents as T;
+				// Disposing the reader closes the resource stream too.
+				using (StreamReader reader = new StreamReader(stream)) {
+					string contents = reader.ReadToEnd();
+					return contents as T;
+				}
 			}
 
 			throw new NotSupportedException(

@@ -37,8 +37,9 @@ namespace UnitRacer.Utils.Xml {
 			// The document must be schema-valid now, therefore it is safe to perform
 			// the following test:
 			var namespaces = document.Schemas.Schemas().Cast<XmlSchema>();
-			// Checks that the root's namespace matches one of the schemas' target namespaces.
-			if (!namespaces.Any(s => s.TargetNamespace == document.DocumentElement.NamespaceURI)) {
+			// Checks that the root's namespace matches one of the schemas' target namespaces; a
+			// schema with no target namespace stands for the empty one.
+			if (!namespaces.Any(s => (s.TargetNamespace ?? string.Empty) == document.DocumentElement.NamespaceURI)) {
 				throw new XmlSchemaValidationException("Root element is not in any of the prescribed namespaces.");
 			}
 

@@ -83,8 +83,10 @@ namespace UnitRacer.Utils.Xml {
 		}
 
 		public override void Write(object value) {
-			// A null value throws here rather than writing nothing.
-			_writer.WriteRaw(value.ToString());
+			// A null value writes nothing, as TextWriter does.
+			if (value != null) {
+				_writer.WriteRaw(value.ToString());
+			}
 		}
 
 		/// <summary>
@@ -112,7 +114,9 @@ namespace UnitRacer.Utils.Xml {
 		}
 
 		public override void Write(string value) {
-			_writer.WriteRaw(value.ToString(FormatProvider));
+			if (value != null) {
+				_writer.WriteRaw(value.ToString(FormatProvider));
+			}
 		}
 
 		public override void Write(uint value) {
@@ -123,101 +127,101 @@ namespace UnitRacer.Utils.Xml {
 			_writer.WriteRaw(value.ToString(FormatProvider));
 		}
 
-		/// <summary>
-		/// Every WriteLine overload writes the newline before the value, not after it, so for "a"
-		/// followed by "b" the output is NewLine, a, NewLine, b.
-		/// </summary>
 		public override void WriteLine() {
 			_writer.WriteRaw(NewLine);
 		}
 
 		public override void WriteLine(bool value) {
-			_writer.WriteRaw(NewLine);
 			_writer.WriteRaw(value.ToString(FormatProvider));
+			_writer.WriteRaw(NewLine);
 		}
 
 		public override void WriteLine(decimal value) {
-			_writer.WriteRaw(NewLine);
 			_writer.WriteRaw(value.ToString(FormatProvider));
+			_writer.WriteRaw(NewLine);
 		}
 
 		public override void WriteLine(double value) {
-			_writer.WriteRaw(NewLine);
 			_writer.WriteRaw(value.ToString(FormatProvider));
+			_writer.WriteRaw(NewLine);
 		}
 
 		public override void WriteLine(float value) {
-			_writer.WriteRaw(NewLine);
 			_writer.WriteRaw(value.ToString(FormatProvider));
+			_writer.WriteRaw(NewLine);
 		}
 
 		public override void WriteLine(char value) {
-			_writer.WriteRaw(NewLine);
 			_writer.WriteRaw(value.ToString(FormatProvider));
+			_writer.WriteRaw(NewLine);
 		}
 
 		public override void WriteLine(char[] buffer) {
-			_writer.WriteRaw(NewLine);
 			_writer.WriteRaw(buffer, 0, buffer.Length);
+			_writer.WriteRaw(NewLine);
 		}
 
 		public override void WriteLine(char[] buffer, int index, int count) {
-			_writer.WriteRaw(NewLine);
 			_writer.WriteRaw(buffer, index, count);
+			_writer.WriteRaw(NewLine);
 		}
 
 		public override void WriteLine(int value) {
-			_writer.WriteRaw(NewLine);
 			_writer.WriteRaw(value.ToString(FormatProvider));
+			_writer.WriteRaw(NewLine);
 		}
 
 		public override void WriteLine(long value) {
-			_writer.WriteRaw(NewLine);
 			_writer.WriteRaw(value.ToString(FormatProvider));
+			_writer.WriteRaw(NewLine);
 		}
 
 		public override void WriteLine(object value) {
+			if (value != null) {
+				_writer.WriteRaw(value.ToString());
+			}
 			_writer.WriteRaw(NewLine);
-			_writer.WriteRaw(value.ToString());
 		}
 
 		public override void WriteLine(string format, object arg0) {
-			_writer.WriteRaw(NewLine);
 			string value = string.Format(format, arg0);
 			_writer.WriteRaw(value);
+			_writer.WriteRaw(NewLine);
 		}
 
 		public override void WriteLine(string format, object arg0, object arg1) {
-			_writer.WriteRaw(NewLine);
 			string value = string.Format(format, arg0, arg1);
 			_writer.WriteRaw(value);
+			_writer.WriteRaw(NewLine);
 		}
 
 		public override void WriteLine(string format, object arg0, object arg1, object arg2) {
-			_writer.WriteRaw(NewLine);
 			string value = string.Format(format, arg0, arg1, arg2);
 			_writer.WriteRaw(value);
+			_writer.WriteRaw(NewLine);
 		}
 
 		public override void WriteLine(string format, params object[] arg) {
-			_writer.WriteRaw(NewLine);
 			string value = string.Format(format, arg);
 			_writer.WriteRaw(value);
+			_writer.WriteRaw(NewLine);
 		}
 
 		public override void WriteLine(string value) {
+			if (value != null) {
+				_writer.WriteRaw(value.ToString(FormatProvider));
+			}
 			_writer.WriteRaw(NewLine);
-			_writer.WriteRaw(value.ToString(FormatProvider));
 		}
 
 		public override void WriteLine(uint value) {
-			_writer.WriteRaw(NewLine);
 			_writer.WriteRaw(value.ToString(FormatProvider));
+			_writer.WriteRaw(NewLine);
 		}
 
 		public override void WriteLine(ulong value) {
-			_writer.WriteRaw(NewLine);
 			_writer.WriteRaw(value.ToString(FormatProvider));
+			_writer.WriteRaw(NewLine);
 		}
 
 		#endregion

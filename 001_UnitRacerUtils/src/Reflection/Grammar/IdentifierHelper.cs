@@ -4,10 +4,10 @@ using System.Text.RegularExpressions;
 namespace UnitRacer.Utils.Reflection.Grammar {
 	public static class IdentifierHelper {
 		/// <summary>
-		/// Allows a leading letter or underscore, then letters and digits only, so "_a1" matches
-		/// while "a_b" and "" do not.
+		/// Allows a leading letter or underscore, then letters, digits and underscores, so "_a1"
+		/// and "a_b" match while "1a" and "" do not.
 		/// </summary>
-		private const string IDENTIFIER_PATTERN = "^[_a-zA-Z][a-zA-Z0-9]*$";
+		private const string IDENTIFIER_PATTERN = "^[_a-zA-Z][_a-zA-Z0-9]*$";
 
 		public static bool IsValid(string identifier) {
 			if (identifier == null) {
