@@ -2,7 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Schema;
+using UnitRacer.Characteristics;
+using UnitRacer.Grammar;
 using UnitRacer.ReportInspector.DataAccess;
+using UnitRacer.Reporting.Xml;
 using UnitRacer.Reporting.Xml.Serialization.FormulaElements;
 using Xunit;
 
@@ -48,6 +51,24 @@ namespace UnitRacer.Tests
 				// The transformations are identities, and both lists come from the one sampling that the test decided on.
 				Assert.Equal(report.GetRawSamples(term.ID), report.GetTransformedSamples(term.ID));
 			}
+		}
+
+		[Fact]
+		public void TermsSharingASampleSourceEachRecordOneSampling()
+		{
+			FunctorTerm first = TTestTests.Term(90, 110);
+			var below = new Hypothesis(RelationOperator.Less, first, new ConstantTerm(1000));
+			var above = new Hypothesis(RelationOperator.Greater, new FunctorTerm(typeof(Mean), first.SampleSource), new ConstantTerm(10));
+			var test = new OneSampleTTest();
+			string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+			var builder = new XmlReportBuilder(new CompositeFormula(FormulaCompositionOperator.And, new IFormula[] { below, above }), new[] { test }) { OutputPath = path };
+			test.NotRejects(below);
+			test.NotRejects(above);
+			builder.Finish();
+
+			var report = InMemoryReportReader.Load(path);
+			var terms = report.Formula.PreOrder.OfType<HypothesisElement>().Select(h => (FunctorTermElement)h.Left);
+			Assert.Equal(new[] { 20, 20 }, terms.Select(t => report.GetRawSamples(t.ID).Count()));
 		}
 
 		[Fact]

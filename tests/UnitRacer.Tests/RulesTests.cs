@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnitRacer.Generators;
@@ -52,6 +53,22 @@ namespace UnitRacer.Tests
 
 			Assert.Equal(Enumerable.Repeat(100UL, 30), filter.Process(thirty));
 			Assert.Equal(nineteen, filter.Process(nineteen));
+
+			// The five top values have five neighbours each, the last value among them, which the
+			// threshold of floor(0.22 * 25) = 5 keeps.
+			ulong[] twoClusters = Enumerable.Repeat(0UL, 20).Concat(Enumerable.Repeat(1000UL, 5)).ToArray();
+			Assert.Equal(twoClusters, new KnorrNgOutlierFilter { Fraction = 0.78 }.Process(twoClusters));
+		}
+
+		[Fact]
+		public void InstanceFunctorsCallMethodsOfBaseClassesAndInterfaces()
+		{
+			var list = new List<int> { 1, 2 };
+			FunctorFactory.Create<IList<int>>(list, l => l.Clear()).Execute(new object[0]);
+			Assert.Empty(list);
+
+			Assert.Equal("UnitRacer.Tests.Joiner", FunctorFactory.Create(new Joiner(), j => j.ToString()).Execute(new object[0]));
+			Assert.Throws<ArgumentException>(() => FunctorFactory.Create(new Joiner(), j => Workload.Fast()));
 		}
 
 		[Fact]
@@ -87,7 +104,7 @@ namespace UnitRacer.Tests
 		public void NanosFormatAsHoursMinutesSecondsAndMillis()
 		{
 			Assert.Equal("01:02:03.456", Nanos.Format(3723456000000));
-			Assert.Equal("00:00:00.5", Nanos.Format(Nanos.FromMillis(5)));
+			Assert.Equal("00:00:00.005", Nanos.Format(Nanos.FromMillis(5)));
 		}
 
 		[Fact]

@@ -36,7 +36,7 @@ namespace UnitRacer.Tests
 	{
 
 		/// <summary>Twenty values alternating low and high: mean (low + high) / 2.</summary>
-		private static FunctorTerm Term(ulong low, ulong high)
+		internal static FunctorTerm Term(ulong low, ulong high)
 		{
 			var strategy = new ExplicitSamplingStrategy(0, 20);
 			strategy.Filters.Add(new FixedSamples(Enumerable.Range(0, 20).Select(i => i % 2 == 0 ? low : high).ToArray()));

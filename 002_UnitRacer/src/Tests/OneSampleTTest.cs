@@ -181,16 +181,19 @@ namespace UnitRacer.Tests
             
             /* Apply registered hypothesis filters. */
             RegisterCustomFilters(hypothesis, true);
-
-            IEvaluationLogic logicToUse = _logics.Single(l => l.CanDecide(hypothesis));
-            double pValue;
-            bool result = logicToUse.NotRejects(hypothesis, out pValue);
-            FireHypothesisDecided(hypothesis, result, pValue);
-
-            /* Eliminate registered hypothesis filters. */
-            RegisterCustomFilters(hypothesis, false);
-
-            return result;
+            try
+            {
+                IEvaluationLogic logicToUse = _logics.Single(l => l.CanDecide(hypothesis));
+                double pValue;
+                bool result = logicToUse.NotRejects(hypothesis, out pValue);
+                FireHypothesisDecided(hypothesis, result, pValue);
+                return result;
+            }
+            finally
+            {
+                /* Eliminate registered hypothesis filters. */
+                RegisterCustomFilters(hypothesis, false);
+            }
         }
 
         /// <summary>
@@ -274,22 +277,18 @@ namespace UnitRacer.Tests
         {
             protected override double ComputePValue(Hypothesis hypothesis, double sampleMean, double sampleStandardError, int degreesOfFreedom)
             {
-                ITerm left;
-                ITerm right;
+                ITerm right = hypothesis.Right;
+                RelationOperator @operator = hypothesis.Operator;
 
-                /* 5 > x is identical to x < 5. */
+                /* 5 > x is identical to x < 5; the caller's hypothesis stays as it is. */
                 if (hypothesis.Left is ConstantTerm)
                 {
-                    left = hypothesis.Left;
-                    hypothesis.Left = hypothesis.Right;
-                    hypothesis.Right = left;
-                    hypothesis.Operator = RelationOperatorHelper.Reverse(hypothesis.Operator);
+                    right = hypothesis.Left;
+                    @operator = RelationOperatorHelper.Reverse(@operator);
                 }
-                left = hypothesis.Left;
-                right = hypothesis.Right;
                 ulong value = ((ConstantTerm)right).Value;
 
-                bool isLow = (hypothesis.Operator == RelationOperator.Less || hypothesis.Operator == RelationOperator.LessOrEqual);
+                bool isLow = (@operator == RelationOperator.Less || @operator == RelationOperator.LessOrEqual);
                 // The deviation is signed so that a sample mean on the claimed side gives a
                 // positive t and a p-value above 0.5.
                 double deviationToMean = isLow ? value - sampleMean : sampleMean - value;

@@ -117,13 +117,19 @@ namespace UnitRacer.Tests
       // Filters must be registered before the logic enumerates the sample sources so outliers are
       // dropped from both samples.
       RegisterCustomFilters(hypothesis, true);
-      var logic = _logics.Single(l => l.CanDecide(hypothesis));
-      bool notRejects = logic.NotRejects(hypothesis, out pValue);
-      // Subscribers are notified before the filters are removed; if the logic throws, the filters
-      // stay registered.
-      FireHypothesisDecided(hypothesis, notRejects, pValue);
-      RegisterCustomFilters(hypothesis, false);
-      return notRejects;
+      try
+      {
+        var logic = _logics.Single(l => l.CanDecide(hypothesis));
+        bool notRejects = logic.NotRejects(hypothesis, out pValue);
+        // Subscribers are notified before the filters are removed; the filters are removed even
+        // if the logic throws.
+        FireHypothesisDecided(hypothesis, notRejects, pValue);
+        return notRejects;
+      }
+      finally
+      {
+        RegisterCustomFilters(hypothesis, false);
+      }
     }
 
     private interface IEvaluationLogic
@@ -162,7 +168,7 @@ namespace UnitRacer.Tests
           throw new ArgumentNullException("hypothesis");
         }
 
-        if (TestHelper.IsOneSample(hypothesis))
+        if (TestHelper.IsOneSample(hypothesis) || !(hypothesis.Left is FunctorTerm && hypothesis.Right is FunctorTerm))
         {
           return false;
         }
@@ -259,19 +265,13 @@ namespace UnitRacer.Tests
         double leftSampleMean, double rightSampleMean,
         double denominator, double degreesOfFreedom)
       {
-        /* If the relation operator is greater or greater/equal, swap the left and right side
-         * (together with their sample means) and reverse the operator.
+        /* If the relation operator is greater or greater/equal, swap the sample means, as if the
+         * sides were swapped and the operator reversed; the caller's hypothesis stays as it is.
          * 
          * This ensures that the test always performs the following test:
          *    leftSampleMean <= rightSampleMean */
         if (hypothesis.Operator == RelationOperator.Greater || hypothesis.Operator == RelationOperator.GreaterOrEqual)
         {
-          // This swap mutates the caller's hypothesis object, so its Left, Right and Operator stay
-          // swapped after the call.
-          var term = hypothesis.Left;
-          hypothesis.Left = hypothesis.Right;
-          hypothesis.Right = term;
-          hypothesis.Operator = hypothesis.Operator.Reverse();
           double mean = leftSampleMean;
           leftSampleMean = rightSampleMean;
           rightSampleMean = mean;

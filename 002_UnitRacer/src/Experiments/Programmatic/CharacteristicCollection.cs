@@ -102,8 +102,7 @@ namespace UnitRacer.Experiments.Programmatic
             _aliases = aliases.Duplicate();
             _characteristicMapping = new Dictionary<string, Type>();
 
-            // Add would throw on a repeated alias that has a default mapping, e.g. {"mean","mean"}
-            // fails with ArgumentException.
+            // A repeated alias that has a default mapping, e.g. {"mean","mean"}, is mapped once.
             SetDefaultMapping(_aliases);
         }
 
@@ -207,7 +206,7 @@ namespace UnitRacer.Experiments.Programmatic
                 if (DEFAULT_MAPPING.ContainsKey(s))
                 {
                     Type element = DEFAULT_MAPPING[s];
-                    _characteristicMapping.Add(s, element);
+                    _characteristicMapping[s] = element;
                 }
             }
         }

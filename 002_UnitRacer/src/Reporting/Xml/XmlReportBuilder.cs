@@ -149,7 +149,7 @@ namespace UnitRacer.Reporting.Xml
 					{
 						ConformanceLevel = ConformanceLevel.Fragment,
 						Indent = true,
-						IndentChars = "\\t",
+						IndentChars = "\t",
 						OmitXmlDeclaration = true
 					};
 				using (var writer = new ConfigurableXmlWriter(xmlWriter, settings))
@@ -253,6 +253,8 @@ namespace UnitRacer.Reporting.Xml
 				{
 					if (active)
 					{
+						// A source shared by several terms is subscribed once.
+						functorTerm.SampleSource.SamplingFinished -= FunctorTerm_OnSamplingFinished;
 						functorTerm.SampleSource.SamplingFinished += FunctorTerm_OnSamplingFinished;
 					}
 					else
@@ -296,19 +298,10 @@ namespace UnitRacer.Reporting.Xml
 						sender));
 			}
 
-			// fetch relevant hypothesis and functor term
-			Hypothesis hypothesis = _sampleSourceHypotheses[sender];
-			ICollection<FunctorTerm> functorTerms = new List<FunctorTerm>();
-			if (hypothesis.Left is FunctorTerm)
-			{
-				functorTerms.Add((FunctorTerm) hypothesis.Left);
-			}
-			if (hypothesis.Right is FunctorTerm)
-			{
-				functorTerms.Add((FunctorTerm) hypothesis.Right);
-			}
-			// Single throws if both sides of the hypothesis use the same sample source.
-			FunctorTerm functorTerm = functorTerms.Single(ct => ct.SampleSource == sender);
+			// fetch the functor terms of this source; a sampling run goes to the first of them
+			// that has no samples yet, and once each has some, to the last
+			ICollection<FunctorTerm> functorTerms = _termIDs.Keys.OfType<FunctorTerm>().Where(ft => ft.SampleSource == sender).ToList();
+			FunctorTerm functorTerm = functorTerms.FirstOrDefault(ft => !_sampleStorages.ContainsKey(_termIDs[ft])) ?? functorTerms.Last();
 
 			int termID = _termIDs[functorTerm];
 
@@ -380,13 +373,19 @@ namespace UnitRacer.Reporting.Xml
 			// being written.
 			SetSubscription(_formula, false);
 			SetSubscription(_tests, false);
-			CreateReport();
-			// Storages are disposed only after the report has read their samples.
-			foreach (var sampleStorage in _sampleStorages.Values)
+			try
 			{
-				sampleStorage.Dispose();
+				CreateReport();
 			}
-			Finished = true;
+			finally
+			{
+				// Storages are disposed only after the report has read their samples, or failed to.
+				foreach (var sampleStorage in _sampleStorages.Values)
+				{
+					sampleStorage.Dispose();
+				}
+				Finished = true;
+			}
 		}
 
 		#endregion

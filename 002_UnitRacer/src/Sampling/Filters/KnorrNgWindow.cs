@@ -86,7 +86,7 @@ namespace UnitRacer.Sampling.Filters
       }
 
       // Slide high bound to a bigger value (if possible)
-      while (_highIndex + 1 < _data.Count && _data[_highIndex] - _data[_index] <= Radius)
+      while (_highIndex < _data.Count && _data[_highIndex] - _data[_index] <= Radius)
       {
         _highIndex++;
       }

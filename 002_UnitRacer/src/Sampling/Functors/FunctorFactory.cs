@@ -53,12 +53,10 @@ namespace UnitRacer.Sampling.Functors
       if(selector == null) { throw new ArgumentNullException("selector"); }
 
       MethodInfo method = ParseMethodSelector(selector);
-      // For a generic method, the open definition is compared, since it is what GetMethods()
-      // returns for the instance type.
-      MethodInfo declaredMethod = method.IsGenericMethod ? method.GetGenericMethodDefinition() : method;
-      // GetMethods() returns only public methods, so a selector calling a non-public member is
-      // rejected here even if the instance declares it.
-      if(instance.GetType().GetMethods().Any(dm => dm == declaredMethod) == false)
+      // The method must be public and declared on the instance's type, one of its base classes or
+      // one of its interfaces; a selector calling a non-public member is rejected here even if the
+      // instance declares it.
+      if(method.IsPublic == false || method.DeclaringType.IsInstanceOfType(instance) == false)
       {
         throw new ArgumentException(string.Format("The selector is expected to call a method on its instance argument ({0}), instead {1} on {2} has been encountered.", instance.GetType().GetGenericName(), method, method.DeclaringType.GetGenericName()));
       }

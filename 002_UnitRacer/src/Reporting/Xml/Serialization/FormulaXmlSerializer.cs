@@ -57,9 +57,8 @@ namespace UnitRacer.Reporting.Xml.Serialization
             }
             if (fe == null)
             {
-                // ReadElementString consumes the unknown element to put its text into the message,
-                // so the reader has moved when this throws.
-                throw new NotSupportedException(String.Format("Unrecognized element {0}.", reader.ReadElementString()));
+                // The message names the unknown element; the reader stays on it.
+                throw new NotSupportedException(String.Format("Unrecognized element {0}.", reader.Name));
             }
             // The element reads its own content from the start tag, while Serialize writes the
             // wrapper tag itself around WriteXml.
