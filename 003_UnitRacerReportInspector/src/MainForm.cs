@@ -112,10 +112,13 @@ namespace UnitRacer.ReportInspector
             if (!Visible || !_placementRestored)
                 return;
             var preference = String.Format("{0};{1}", Size.Width, Size.Height);
-            _preferences[PREFERENCE_KEY_FORM_SCREEN_SIZE] = preference;
-            // A minimized state is never saved, so the next start does not open minimized.
+            // A minimized size and state are never saved, so the next start does not open
+            // minimized or tiny.
             if (WindowState != FormWindowState.Minimized)
+            {
+                _preferences[PREFERENCE_KEY_FORM_SCREEN_SIZE] = preference;
                 _preferences[PREFERENCE_KEY_FORM_SCREEN_STATE] = WindowState.ToString();
+            }
         }
         /// <summary>
         /// Restores the saved placement. Values that fail the pattern are skipped, including zero,
@@ -160,15 +163,17 @@ namespace UnitRacer.ReportInspector
             // The filter pairs join into one string: "UnitRacer reports (*.xml)|*.xml|All files
             // (*.*)|*.*".
             var filter = String.Join("|", filters);
-            var dialog = new OpenFileDialog
+            using (var dialog = new OpenFileDialog
             {
                 Filter = filter
-            };
-            var result = dialog.ShowDialog();
-            if (result == DialogResult.OK)
+            })
             {
-                var filePath = dialog.FileName;
-                OpenReport(filePath);
+                var result = dialog.ShowDialog();
+                if (result == DialogResult.OK)
+                {
+                    var filePath = dialog.FileName;
+                    OpenReport(filePath);
+                }
             }
         }
         private void recentFileItem_OnClick(object sender, EventArgs e)
@@ -193,6 +198,7 @@ namespace UnitRacer.ReportInspector
         {
             reportViewer.Clear();
             statusStrip.Clear();
+            Text = FORM_CAPTION_DEFAULT_TEXT;
 
             // Releases the current reader and takes its disposer out of the form's container so it
             // is not disposed twice.

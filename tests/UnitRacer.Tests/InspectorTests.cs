@@ -10,6 +10,7 @@ using UnitRacer.ReportInspector.Preferences;
 using UnitRacer.ReportInspector.Views.Common;
 using UnitRacer.ReportInspector.Views.HistogramViewControl;
 using UnitRacer.ReportInspector.Views.TimelineViewControl;
+using UnitRacer.Reporting.Xml.Serialization.FormulaElements;
 using Xunit;
 using ZedGraph;
 
@@ -101,6 +102,27 @@ namespace UnitRacer.Tests
 		}
 
 		[Fact]
+		public void AddingAndRemovingATermRowGrowsAndShrinksTheSelectorAlike()
+		{
+			var term = new FunctorTermElement { ID = 1, Functor = "f" };
+			using (var form = new Form())
+			{
+				var selector = new MultiTermSelector { Terms = new[] { term } };
+				form.Controls.Add(selector);
+				form.Show();
+				int height = selector.Height;
+				var first = Find<MultiTermSelectorItem>(selector).Single();
+				Find<TermSelector>(first).Single().SelectedTerm = term;
+
+				Find<Button>(first).Last().PerformClick();
+				Assert.True(selector.Height > height);
+				Find<Button>(Find<MultiTermSelectorItem>(selector).Last()).Last().PerformClick();
+				// Mono scales a row by a few pixels after it is placed, so the height comes back only about.
+				Assert.InRange(selector.Height, first.Height, height);
+			}
+		}
+
+		[Fact]
 		public void HistogramAndTimelineDrawTheChosenTerm()
 		{
 			string path = ReportTests.WriteReport();
@@ -112,8 +134,8 @@ namespace UnitRacer.Tests
 				var histogramTerms = Find<TermSelector>(histogram).Single();
 				histogramTerms.SelectedTerm = histogramTerms.Terms.ElementAt(1);
 				var bars = Find<ZedGraphControl>(histogram).Single().GraphPane.CurveList.Single();
-				// Each bar is the share of the samples in its interval.
-				Assert.Equal(1.0, Enumerable.Range(0, bars.Points.Count).Sum(i => bars.Points[i].Y), 6);
+				// Each bar is the share of the samples in its interval, in percent.
+				Assert.Equal(100.0, Enumerable.Range(0, bars.Points.Count).Sum(i => bars.Points[i].Y), 6);
 
 				var timeline = Find<TimelineView>(form).Single();
 				var timelineTerms = Find<TermSelector>(timeline).Single();

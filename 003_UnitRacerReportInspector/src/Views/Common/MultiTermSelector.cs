@@ -198,8 +198,9 @@ namespace UnitRacer.ReportInspector.Views.Common {
             // Resize control to fit a new selector. UserControls don't handle 
             // layouting very well, causing a lot of problems including a xibile 
             // purpose Dock property requiring manual resize call. Therefore, the 
-            // control resize helps to avoid a pixelated mess.
-            if (_terms.Count () > 1)
+            // control resize helps to avoid a pixelated mess. The designer size already holds
+            // the first row.
+            if (_selectors.Count > 1)
                 Size = new Size (Size.Width, Size.Height + selector.Height);
 
             // Update actions available for selectors
@@ -270,6 +271,10 @@ namespace UnitRacer.ReportInspector.Views.Common {
             Size = new Size (Size.Width, Size.Height - selector.Height);
 
             UpdateActionButtons ();
+
+            selector.ActionButtonClicked -= Selector_OnActionButtonClicked;
+            selector.SelectionChanged -= Selector_OnSelectionChanged;
+            selector.Dispose ();
         }
 
         /// <summary>

@@ -26,6 +26,7 @@ namespace UnitRacer.ReportInspector.Views.Common
             InitializeComponent();
             toolTip.SetToolTip(btnColor, "Color");
             toolTip.SetToolTip(cbTransform, "Transformation");
+            UpdateActionButton();
         }
 
         // PROPERTIES

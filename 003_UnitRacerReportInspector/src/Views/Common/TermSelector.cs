@@ -46,10 +46,8 @@ namespace UnitRacer.ReportInspector.Views.Common {
                 return null;
             }
             set {
-                // Compared before the combo box changes, so the event below fires only when the
-                // resulting term differs from the previous one.
-                bool selectionChanged = !Equals (SelectedTerm, value);
-
+                // Setting SelectedItem or SelectedIndex raises cbTerm's SelectedIndexChanged, and
+                // with it SelectedTermChanged, once when the selection changes.
                 if (value != null) {
                     bool ok = false;
                     foreach (TermListItem item in cbTerm.Items) {
@@ -71,11 +69,6 @@ namespace UnitRacer.ReportInspector.Views.Common {
                 }
                 else
                     cbTerm.SelectedIndex = 0;
-
-                // Setting SelectedItem or SelectedIndex also raises cbTerm's SelectedIndexChanged,
-                // so listeners can receive SelectedTermChanged twice for one assignment.
-                if (selectionChanged)
-                    FireSelectedTermChanged ();
             }
         }
 

@@ -290,6 +290,8 @@ namespace UnitRacer.ReportInspector.Views.FormulaViewControl
         public override void Refresh()
         {
             RenderFormula();
+            treeView.ExpandAll();
+            FireSelectedNodeChanged();
 
             base.Refresh();
         }

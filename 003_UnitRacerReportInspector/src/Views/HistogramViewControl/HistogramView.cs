@@ -94,9 +94,9 @@ namespace UnitRacer.ReportInspector.Views.HistogramViewControl
 			IDictionary<ulong, double> histogram = new Dictionary<ulong, double>();
 			foreach (ulong bin in bins.Keys)
 			{
-				// Each bin holds its share of all samples, so the frequencies of one term add up
-				// to 1.
-				histogram[bin] = (double)bins[bin] / (double)values.Count();
+				// Each bin holds its share of all samples in percent, so the frequencies of one
+				// term add up to 100.
+				histogram[bin] = 100.0 * bins[bin] / values.Count();
 			}
 			return histogram;
 		}
@@ -140,8 +140,7 @@ namespace UnitRacer.ReportInspector.Views.HistogramViewControl
 				bar.Bar.Border = new Border(selection.Color, 0.0f);
 			}
 
-			// Leaves 10% headroom above the tallest bar; frequencies are fractions of 1, not
-			// percent.
+			// Leaves 10% headroom above the tallest bar; frequencies are in percent.
 			this.chart.GraphPane.YAxis.Scale.Max = maximalFrequency * 1.1;
 			this.chart.GraphPane.YAxis.Scale.MagAuto = false;
 			this.chart.GraphPane.XAxis.Scale.MagAuto = false;
