@@ -22,8 +22,8 @@ namespace UnitRacer.Reporting.Xml.Serialization
             }
             else
             {
-                // ReadElementString here gives the element's text content, not its name.
-                throw new NotSupportedException(string.Format("Unrecognized element {0}.", reader.ReadElementString()));
+                // The message names the unknown element.
+                throw new NotSupportedException(string.Format("Unrecognized element {0}.", reader.Name));
             }
 
             formula.ReadXml(reader);

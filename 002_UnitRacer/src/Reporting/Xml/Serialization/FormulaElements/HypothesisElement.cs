@@ -41,7 +41,7 @@ namespace UnitRacer.Reporting.Xml.Serialization.FormulaElements
 
     /// <summary>
     /// The reader must sit on a functorTerm or constantTerm start element. Any other element is
-    /// consumed by ReadElementString only to build the error message.
+    /// named in the error message.
     /// </summary>
     private TermElement ReadOperand(XmlReader reader)
     {
@@ -56,7 +56,7 @@ namespace UnitRacer.Reporting.Xml.Serialization.FormulaElements
       }
       else
       {
-        throw new NotSupportedException(string.Format("Unrecognized element {0}.", reader.ReadElementString()));
+        throw new NotSupportedException(string.Format("Unrecognized element {0}.", reader.Name));
       }
       // The operand reads its own element, including the wrapper start tag.
       operand.ReadXml(reader);
