@@ -197,14 +197,14 @@ namespace UnitRacer
             }
             // Once a non-ulong parameter is seen the flag stays set, so every later parameter must
             // also be a Func<double, ulong>; a ulong after a Func is rejected.
-            bool singleParameter = false;
+            bool characteristicSeen = false;
             foreach (var parameter in expression.Parameters)
             {
                 if (parameter.Type != typeof (ulong))
                 {
-                    singleParameter = true;
+                    characteristicSeen = true;
                 }
-                if (singleParameter && !parameter.Type.DescendsFrom(typeof (Func<double, ulong>)))
+                if (characteristicSeen && !parameter.Type.DescendsFrom(typeof (Func<double, ulong>)))
                 {
                     throw new ArgumentException(
                         String.Format("Invalid parameter types in the experiment expression. Expected a series of 'ulong' followed by a series of 'Func<double, ulong>', got '{0}'.",

@@ -25,11 +25,11 @@ namespace UnitRacer
       ulong seconds = rest / (1000 * 1000 * 1000UL);
       rest -= seconds * (1000 * 1000 * 1000UL);
 
-      // This is milliseconds despite the name. For example, 3,723,456,000,000 ns formats as
-      // "01:02:03.456". Millis are zero-padded, so 5 ms prints ".005".
-      ulong nanosRest = rest / (1000 * 1000UL);
+      // For example, 3,723,456,000,000 ns formats as "01:02:03.456". Millis are zero-padded,
+      // so 5 ms prints ".005".
+      ulong millis = rest / (1000 * 1000UL);
 
-      string formatted = string.Format("{0:0#}:{1:0#}:{2:0#}.{3:000}", hours, minutes, seconds, nanosRest);
+      string formatted = string.Format("{0:0#}:{1:0#}:{2:0#}.{3:000}", hours, minutes, seconds, millis);
       return formatted;
     }
 

@@ -178,10 +178,10 @@ namespace UnitRacer.ReportInspector
         }
         private void recentFileItem_OnClick(object sender, EventArgs e)
         {
-            var sndr = (ToolStripButton)sender;
+            var recentFileItem = (ToolStripButton)sender;
             // Each recent-file button shows the full path as its text, so the text is the path to
             // open.
-            var filePath = sndr.Text;
+            var filePath = recentFileItem.Text;
             OpenReport(filePath);
         }
 

@@ -63,8 +63,8 @@ namespace UnitRacer.Evaluation
 
         public bool Evaluate(IExperiment experiment)
         {
-            bool areDembiesTrue = Evaluate(experiment, ReportingActive);
-            return areDembiesTrue;
+            bool result = Evaluate(experiment, ReportingActive);
+            return result;
         }
 
         public bool Evaluate(IExperiment experiment, bool generateReport)
@@ -75,23 +75,23 @@ namespace UnitRacer.Evaluation
             IFormula formula = experiment.BuildFormula();
             ICsplAlgorithm algo = BuildAlgorithm();
 
-            bool areDembiesTrue;
+            bool result;
             if (generateReport)
             {
                 // The builder is created before evaluation and disposed even if evaluation throws.
                 // Finish runs only on success.
                 using (IReportBuilder reportBuilder = ReportGenerator.GetBuilder(formula, Tests))
                 {
-                    areDembiesTrue = algo.Evaluate(formula);
+                    result = algo.Evaluate(formula);
                     reportBuilder.Finish();
                 }
             }
             else
             {
-                areDembiesTrue = algo.Evaluate(formula);
+                result = algo.Evaluate(formula);
             }
 
-            return areDembiesTrue;
+            return result;
         }
     }
 }

@@ -34,15 +34,15 @@ namespace UnitRacer.Tests
     /// </summary>
     private void RegisterCustomFilters(Hypothesis hypothesis, bool register)
     {
-      ICollection<FunctorTerm> sampleSources = new List<FunctorTerm>();
-      if (hypothesis.Left is FunctorTerm) sampleSources.Add((FunctorTerm)hypothesis.Left);
-      if (hypothesis.Right is FunctorTerm) sampleSources.Add((FunctorTerm)hypothesis.Right);
-      foreach (FunctorTerm ss in sampleSources)
+      ICollection<FunctorTerm> functorTerms = new List<FunctorTerm>();
+      if (hypothesis.Left is FunctorTerm) functorTerms.Add((FunctorTerm)hypothesis.Left);
+      if (hypothesis.Right is FunctorTerm) functorTerms.Add((FunctorTerm)hypothesis.Right);
+      foreach (FunctorTerm term in functorTerms)
       {
         if (register)
-          ss.SampleSource.Sampler.Strategy.Filters.AddRange(Filters);
+          term.SampleSource.Sampler.Strategy.Filters.AddRange(Filters);
         else
-          ss.SampleSource.Sampler.Strategy.Filters.RemoveRange(Filters);
+          term.SampleSource.Sampler.Strategy.Filters.RemoveRange(Filters);
       }
     }
 

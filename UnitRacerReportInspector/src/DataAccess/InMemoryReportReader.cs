@@ -132,11 +132,11 @@ namespace UnitRacer.ReportInspector.DataAccess
 				{
 					// Single throws when no hypothesis, or more than one, carries the evaluation's
 					// HypothesisID, so an evaluation must match exactly one hypothesis.
-					HypothesisElement HypoEle = formula
+					HypothesisElement hypothesisElement = formula
 						.PreOrder
 						.OfType<HypothesisElement>()
 						.Single(he => he.ID == evaluation.HypothesisID);
-					HypoEle.Evaluation = evaluation;
+					hypothesisElement.Evaluation = evaluation;
 				}
 				return formula;
 			}

@@ -151,12 +151,12 @@ namespace UnitRacer.ReportInspector.Views.HistogramViewControl
 			TimeOrder timeOrder = TimeOrder.Nanoseconds;
 			foreach (TimeOrder order in Enum.GetValues(typeof(TimeOrder)))
 			{
-				double conversionRation = TimeOrderHelper.GetConversionRatio(order, TimeOrder.Nanoseconds);
-				if (conversionRation * 1000 > maximalBinBegin)
+				double conversionRatio = TimeOrderHelper.GetConversionRatio(order, TimeOrder.Nanoseconds);
+				if (conversionRatio * 1000 > maximalBinBegin)
 				{
 					// Mag is the power of ten the axis divides by, so labels show the chosen unit;
 					// IsOmitMag below keeps the title from adding its own scale.
-					this.chart.GraphPane.XAxis.Scale.Mag = (int)Math.Ceiling(Math.Log10(conversionRation));
+					this.chart.GraphPane.XAxis.Scale.Mag = (int)Math.Ceiling(Math.Log10(conversionRatio));
 					timeOrder = order;
 					break;
 				}

@@ -20,16 +20,16 @@ namespace UnitRacer.ReportInspector.Views.TimelineViewControl {
             get { return _report; }
             set {
                 if (value != null) {
-                    ICollection<FunctorTermElement> fte = new List<FunctorTermElement>();
-                    foreach (HypothesisElement f in value.Formula.PreOrder.OfType<HypothesisElement>()) {
-                        if (f.Left is FunctorTermElement) {
-                            fte.Add((FunctorTermElement) f.Left);
+                    ICollection<FunctorTermElement> functorTerms = new List<FunctorTermElement>();
+                    foreach (HypothesisElement he in value.Formula.PreOrder.OfType<HypothesisElement>()) {
+                        if (he.Left is FunctorTermElement) {
+                            functorTerms.Add((FunctorTermElement) he.Left);
                         }
-                        if (f.Right is FunctorTermElement) {
-                            fte.Add((FunctorTermElement) f.Right);
+                        if (he.Right is FunctorTermElement) {
+                            functorTerms.Add((FunctorTermElement) he.Right);
                         }
                     }
-                    termSelector.Terms = fte;
+                    termSelector.Terms = functorTerms;
                 } else {
                     termSelector.Terms = Enumerable.Empty<FunctorTermElement>();
                 }
@@ -81,8 +81,8 @@ namespace UnitRacer.ReportInspector.Views.TimelineViewControl {
                     maxSampleValue = (sample > maxSampleValue ? sample : maxSampleValue);
                     ++k;
                 }
-                PointPairList pl = new PointPairList(x, y);
-                LineItem curve = chart.GraphPane.AddCurve(ts.Term.ID.ToString(), pl, ts.Color, SymbolType.Square);
+                PointPairList points = new PointPairList(x, y);
+                LineItem curve = chart.GraphPane.AddCurve(ts.Term.ID.ToString(), points, ts.Color, SymbolType.Square);
                 curve.Line.IsVisible = false;
                 // Tracks the longest series so the X axis spans every curve; with 3 and 5 samples
                 // the axis max is 5.
@@ -97,13 +97,13 @@ namespace UnitRacer.ReportInspector.Views.TimelineViewControl {
             // ratios of 1, 1,000 and 1,000,000, the unit is the one with ratio 1,000,000 and Mag
             // is 6.
             TimeOrder maxTimeOrder = (TimeOrder) 0;
-            foreach (TimeOrder tor in Enum.GetValues(typeof(TimeOrder))) {
-                double ratio = TimeOrderHelper.GetConversionRatio(tor, TimeOrder.Nanoseconds);
+            foreach (TimeOrder order in Enum.GetValues(typeof(TimeOrder))) {
+                double ratio = TimeOrderHelper.GetConversionRatio(order, TimeOrder.Nanoseconds);
                 // If no unit qualifies, the loop ends without setting Mag and the unit stays the
                 // enum's zero value.
                 if (ratio * 1000 > maxSampleValue) {
                     chart.GraphPane.YAxis.Scale.Mag = (int) Math.Ceiling(Math.Log10(ratio));
-                    maxTimeOrder = tor;
+                    maxTimeOrder = order;
                     break;
                 }
             }

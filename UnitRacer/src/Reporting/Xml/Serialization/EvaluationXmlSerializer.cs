@@ -14,11 +14,11 @@ namespace UnitRacer.Reporting.Xml.Serialization
             if (reader == null)
                 throw new ArgumentNullException("reader");
 
-            EvaluationElement formula;
+            EvaluationElement evaluation;
 
             if (reader.IsStartElement("evaluation"))
             {
-                formula = new EvaluationElement();
+                evaluation = new EvaluationElement();
             }
             else
             {
@@ -26,8 +26,8 @@ namespace UnitRacer.Reporting.Xml.Serialization
                 throw new NotSupportedException(string.Format("Unrecognized element {0}.", reader.Name));
             }
 
-            formula.ReadXml(reader);
-            return formula;
+            evaluation.ReadXml(reader);
+            return evaluation;
         }
     }
 }
