@@ -21,10 +21,9 @@ namespace UnitRacer.Tests.Shared
 			double variance = 0.0;
 			foreach (var d in _data)
 			{
-				double dl = d;
 				// Divides by n, not n - 1: this is the population variance, e.g. values 1 and 3
 				// give 1, not 2.
-				variance += (dl - mean) * (dl - mean) / _data.Count;
+				variance += (d - mean) * (d - mean) / _data.Count;
 			}
 			return variance;
 		}

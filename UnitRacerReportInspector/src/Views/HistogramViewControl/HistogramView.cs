@@ -211,7 +211,6 @@ namespace UnitRacer.ReportInspector.Views.HistogramViewControl
 
 		private void chart_OnClick(object sender, EventArgs e)
 		{
-			MouseEventArgs mouseEventArgs = (MouseEventArgs)e;
 		}
 
 		private void histogramProperties_OnIntervalSizeChanged(object sender, EventArgs e)

@@ -72,7 +72,7 @@ namespace UnitRacer.ReportInspector.Views.TimelineViewControl {
             foreach (TermSelection ts in termSelector.Selection.Reverse()) {
                 // The sample sequence is enumerated twice, once by Count and once by the loop, so
                 // it must yield the same samples on each pass.
-                IEnumerable<ulong> samples = ts.Transformed ? Report.GetTransformedSamples(ts.Term.ID) : Report.GetRawSamples(ts.Term.ID); ;
+                IEnumerable<ulong> samples = ts.Transformed ? Report.GetTransformedSamples(ts.Term.ID) : Report.GetRawSamples(ts.Term.ID);
                 double[] x = Enumerable.Range(0, samples.Count()).Select(i => (double) i).ToArray();
                 double[] y = new double[x.Length];
                 int k = 0;

@@ -158,10 +158,10 @@ namespace UnitRacer.Experiments.Programmatic.Parsing
       IFormula formula;
       // When both sides are constants, the relation is decided now and no sampling happens. The
       // original node type is used, so NotEqual is computed directly.
-      if(left is UnitRacer.Grammar.ConstantTerm && right is UnitRacer.Grammar.ConstantTerm)
+      if(left is ConstantTerm && right is ConstantTerm)
       {
-        ulong leftValue = ((UnitRacer.Grammar.ConstantTerm)left).Value;
-        ulong rightValue = ((UnitRacer.Grammar.ConstantTerm)right).Value;
+        ulong leftValue = ((ConstantTerm)left).Value;
+        ulong rightValue = ((ConstantTerm)right).Value;
         bool atomValue;
 
         switch(expression.NodeType)

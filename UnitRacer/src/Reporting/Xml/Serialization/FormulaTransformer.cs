@@ -95,7 +95,7 @@ namespace UnitRacer.Reporting.Xml.Serialization
         {
             FormulaElement result = new ConstantAtomElement()
             {
-                ConstantValue = (formula.Value == TriBool.True ? true : false)
+                ConstantValue = formula.Value == TriBool.True
             };
 
             return result;

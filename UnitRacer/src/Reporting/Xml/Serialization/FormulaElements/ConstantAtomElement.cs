@@ -13,11 +13,11 @@ namespace UnitRacer.Reporting.Xml.Serialization.FormulaElements
         #region FormulaElement 
 
         /// <summary>
-        /// Casts a bool to TriBool, so a constant atom never produces the third state.
+        /// Converts a bool to TriBool, so a constant atom never produces the third state.
         /// </summary>
         public override TriBool Value
         {
-            get { return (TriBool) ConstantValue; }
+            get { return ConstantValue; }
         }
 
         public override IEnumerable<FormulaElement> PreOrder

@@ -95,7 +95,7 @@ namespace UnitRacer.Reporting.Xml.Serialization.FormulaElements
       {
         if(Evaluation != null)
         {
-          return (TriBool)Evaluation.NotRejected;
+          return Evaluation.NotRejected;
         }
         return TriBool.Indeterminate;
       }
