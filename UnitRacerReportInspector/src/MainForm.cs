@@ -12,6 +12,7 @@ namespace UnitRacer.ReportInspector
     using ReportInspector.DataAccess;
     using ReportInspector.Preferences;
     using ReportInspector.Properties;
+    using Reporting.Xml;
     using Utils;
     using Utils.ComponentModel;
     public sealed partial class MainForm : Form
@@ -157,7 +158,7 @@ namespace UnitRacer.ReportInspector
                 {
                     String.Format(
                         "UnitRacer reports (*.{0})|*.{0}",
-                        "xml"),
+                        XmlReportGenerator.REPORT_FILE_DEFAULT_EXTENSION),
                     "All files (*.*)|*.*"
                 };
             // The filter pairs join into one string: "UnitRacer reports (*.xml)|*.xml|All files

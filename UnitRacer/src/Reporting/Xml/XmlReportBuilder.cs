@@ -140,7 +140,7 @@ namespace UnitRacer.Reporting.Xml
 				xmlWriter.Indentation = 1;
 
 				xmlWriter.WriteStartDocument();
-				xmlWriter.WriteStartElement("report", "http://unitracer.example/UnitRacer/Reporting/Xml/ReportSchema");
+				xmlWriter.WriteStartElement("report", XmlReportGenerator.XML_NAMESPACE);
 
 				xmlWriter.WriteStartElement("formula");
 				// The nested writer emits a fragment without an XML declaration so the formula is

@@ -83,7 +83,7 @@ namespace UnitRacer.Sampling.Filters
 				// Outliers are removed in ascending value order, and only while at least 20
 				// non-outlier points remain, so a small sample is never reduced below 20.
 				int noOutlierDataPointsCount = data.Count() - outlierDataPointsCount - outlierReoccurence.Value;
-				if (noOutlierDataPointsCount >= 20)
+				if (noOutlierDataPointsCount >= SamplingConstants.SAMPLED_VALUES_MINIMAL_COUNT)
 				{
 					outlierDataPointsCount += outlierReoccurence.Value;
 					outliersToRemove.Add(outlierReoccurence.Key);

@@ -49,7 +49,7 @@ namespace UnitRacer.Sampling.Strategies
 		{
 			if (skip < 0) { throw new ArgumentOutOfRangeException("skip", skip, "Number of skipped sample values cannot be negative."); }
 			// At least 20 measured values are required for each collection.
-			if (take < 20) { throw new ArgumentOutOfRangeException("take", take, string.Format("Number of accounted sample values must at leat {0}.", 20)); }
+			if (take < SamplingConstants.SAMPLED_VALUES_MINIMAL_COUNT) { throw new ArgumentOutOfRangeException("take", take, string.Format("Number of accounted sample values must at leat {0}.", SamplingConstants.SAMPLED_VALUES_MINIMAL_COUNT)); }
 
 			_skip = skip;
 			_take = take;

@@ -96,7 +96,7 @@ namespace UnitRacer.ReportInspector.Views.TimelineViewControl {
             // largest sample sets the Y magnitude; with a largest sample of 2,500,000 ns and
             // ratios of 1, 1,000 and 1,000,000, the unit is the one with ratio 1,000,000 and Mag
             // is 6.
-            TimeOrder maxTimeOrder = (TimeOrder) 0;
+            TimeOrder maxTimeOrder = TimeOrder.Nanoseconds;
             foreach (TimeOrder order in Enum.GetValues(typeof(TimeOrder))) {
                 double ratio = TimeOrderHelper.GetConversionRatio(order, TimeOrder.Nanoseconds);
                 // If no unit qualifies, the loop ends without setting Mag and the unit stays the
